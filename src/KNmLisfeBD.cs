@@ -1,0 +1,684 @@
+using System;
+using System.ServiceModel;
+using System.Runtime.InteropServices;
+using KactusDiscovery;
+
+
+namespace KNmLisfeBD
+{
+    // This Class is the .NET class that gets exposed to the COM world when the assembly is registered.
+    [ComVisible(true), Guid("E07F16E0-BD45-40F8-B969-160D1F541CBD"), ClassInterface(ClassInterfaceType.AutoDual),    ProgId("KNmLisfeBD.KNmLisfe")]
+    public class KNmLisfe : IKNmLisfe, Midas.IAppServer, IDisposable
+    {
+
+        private KNmLisfeBD.ServiceReference.IKNmLisfeWCF com = null;
+        private object g_data_in, g_data_out;
+        private string g_Txterror, g_valueA, g_valueB;
+        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+
+        public KNmLisfe()
+        {
+        }
+
+        /// <summary>
+        /// Rebuilds the channel from the last Set_Appserver arguments and replays the last
+        /// ProgramLogin input, so both must have been called once before any retry path runs. A
+        /// login result of 1 is reported as a COMException carrying the server's error text.
+        /// </summary>
+        private void InicializaServer()
+        {
+
+            Set_Appserver(g_valueA, g_valueB);
+            // g_data_in is the array stored by the most recent ProgramLogin call. Replaying it
+            // restores the server session that the discarded channel held.
+            if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
+                throw new COMException(g_Txterror);
+
+        }
+
+
+
+        public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
+        {
+            // Llama al metodo del appserver
+            try
+            {
+
+                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+
+                // A null result is returned as DBNull so the COM caller receives a Null variant
+                // rather than an empty one.
+                if ((ret == null))
+                    return DBNull.Value;
+                return ret;
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+
+                if ((ret == null))
+                    return DBNull.Value;
+                return ret;
+            }
+            catch (TimeoutException ex)
+            {
+                InicializaServer();
+                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+
+                if ((ret == null))
+                    return DBNull.Value;
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_GetRecords(string ProviderName, int Count, out int RecsOut, int Options, string CommandText, ref object Params, ref object OwnerData)
+        {
+            // Llama al metodo del appserver
+            if (CommandText == null)
+                CommandText = "";
+
+            // A Null variant becomes an empty string, which the step below then wraps as a
+            // one-element array.
+            if (Params is DBNull)
+                Params = "";
+
+            object[] array;
+            // The contract expects object[]. A single value is wrapped, so Params = 5 is sent as {
+            // 5 }, and an array is passed through unchanged.
+            if ((Params is object[]) & !(Params is DBNull))
+            {
+                array = (object[])Params;
+            }
+            else
+            {
+                array = new object[1];
+                array[0] = Params;
+            }
+
+            try
+            {
+                object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                // The caller's Params is always replaced by an empty string once the call
+                // succeeds, and the array the server returns is not copied back.
+                Params = "";
+                return ret;
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                Params = "";
+                return ret;
+            }
+            catch (TimeoutException ex)
+            {
+                InicializaServer();
+                object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                Params = "";
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_DataRequest(string ProviderName, object Data)
+        {
+            // No interpreta bien el array de objetos por eso le paso objects simples por medio de la clase de .net
+            object[] _dummy;
+            // Any value that is neither DBNull nor an object[] fails this cast before the try
+            // block, so the COM caller receives an InvalidCastException.
+            if (!(Data is DBNull))
+            {
+                _dummy = (object[])Data;
+            }
+            else
+            {
+                // A Null variant is sent as the one-element array { "" }.
+                _dummy = new object[1];
+                _dummy[0] = "";
+            }
+
+            try
+            {
+                // Llama al metodo del appserver
+                return com.AS_DataRequest(ProviderName, _dummy);
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                return com.AS_DataRequest(ProviderName, _dummy);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_GetProviderNames()
+        {
+
+            // Llama al metodo del appserver
+            try
+            {
+                return com.AS_GetProviderNames();
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                return com.AS_GetProviderNames();
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_GetParams(string ProviderName, ref object OwnerData)
+        {
+            try
+            {
+                return com.AS_GetParams(ProviderName, ref OwnerData);
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                return com.AS_GetParams(ProviderName, ref OwnerData);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
+        {
+
+            try
+            {
+                // Llama al metodo del appserver
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref Object OwnerData)
+        {
+            // Llama al metodo del appserver
+            try
+            {
+                com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Stores the endpoint arguments so InicializaServer can rebuild the channel later. Any
+        /// previous channel is replaced without being closed here.
+        /// </summary>
+        public void Set_Appserver(string valueA, string valueB)
+        {
+            g_valueA = valueA;
+            g_valueB = valueB;
+                      
+            com = new ServiceWrapper<KNmLisfeBD.ServiceReference.IKNmLisfeWCF>(valueA, valueB).Channel;
+        }
+
+
+        public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
+        {
+            try
+            {
+                // Stored before the call so a later reconnect can repeat this same login, even if
+                // this attempt fails.
+                g_data_in = p_data_in;
+                object[] dataOut;
+                int ret = com.ProgramLogin((object[])p_data_in, out dataOut, out p_txtError);
+                p_data_out = dataOut;
+                return ret;
+            }
+
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                p_data_out = 0;
+                p_txtError = ex.Message;
+                return 0;
+            }
+            catch (TimeoutException ex)
+            {
+                p_data_out = 0;
+                p_txtError = ex.Message;
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.Message);
+            }
+        }
+
+        private void OnChannelFaulted(object sender, System.EventArgs e)
+        {
+        }
+
+#region "Implementacion modulos genericos"
+        public int Generic(object pDataIN, out object pDataOUT)
+        {
+            
+                object[] _dummy;
+
+                // A Null variant is sent as { "" }. Any other value must already be an object[],
+                // or the cast throws before the try block.
+                if (pDataIN is DBNull)
+                {
+                    _dummy = new object[1];
+                    _dummy[0] = "";
+                }
+                else
+                {
+                    _dummy = (object[])pDataIN;
+                }
+
+                try
+                {
+                    object[] dataOut;
+                    int ret = com.Generic(_dummy, out dataOut);
+                    pDataOUT = dataOut;
+                    return ret;
+                }
+                catch (FaultException ex)
+                {
+                    throw new COMException(ex.Message);
+                }
+                catch (CommunicationException ex)
+                {
+                    throw new COMException(ex.GetType().FullName + Message);
+                }
+                catch (TimeoutException ex)
+                {
+                    throw new COMException(ex.GetType().FullName + Message);
+                }
+                catch (Exception ex)
+                {
+                    throw new COMException(ex.GetType().FullName + ex.Message);
+                }
+           
+        }
+
+        public System.DateTime BuscarFechaServidor()
+        {
+            try
+            {
+                return com.BuscarFechaServidor();
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+
+        public void ActualizarSalidas(string pStCodProg)
+        {
+            try
+            {
+                com.ActualizarSalidas(pStCodProg);
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+
+        public void BuscarPathProgramaArreglo(object pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object pDataOUT)
+        {
+            try
+            {                
+				object[] _dummy;
+				// A non-array argument throws InvalidCastException inside the try, which the last
+				// handler reports as a COMException.
+				_dummy = (object[])pArrPrograma;
+				object[] dataOut;
+				com.BuscarPathProgramaArreglo(_dummy, pStParams, pStTipUsua, pStCodUsua, out dataOut);
+				pDataOUT = dataOut;
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+
+		public int GenerarRMT(object pDataIN)
+		{
+			try
+			{
+			    object[] _dummy;
+				_dummy = (object[])pDataIN;
+				return com.GenerarRMT(_dummy);
+			}
+			catch (FaultException ex)
+			{
+				throw new COMException(ex.Message);
+			}
+			catch (CommunicationException ex)
+			{
+				throw new COMException(ex.GetType().FullName + "  " + Message);
+			}
+			catch (TimeoutException ex)
+			{
+				throw new COMException(ex.GetType().FullName + "  " + Message);
+			}
+			catch (Exception ex)
+			{
+				throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+			}
+		}
+
+        public void AsignaEmpresa(object pDataIN)
+        {
+            try
+            {
+				object[] _dummy;
+				_dummy = (object[])pDataIN;
+				com.AsignaEmpresa(_dummy);
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + Message);
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+        public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
+        {
+
+            object[] _dummy;
+            object[] dataOut;
+            int ret;
+
+            try
+            {
+                _dummy = (object[])pDataIN;
+                ret = com.EjecutarSQL(_dummy, out dataOut, out pStError);
+                pDataOUT = dataOut;
+                return ret;
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                _dummy = (object[])pDataIN;
+                ret = com.EjecutarSQL(_dummy, out dataOut, out pStError);
+                pDataOUT = dataOut;
+                return ret;
+            }
+            catch (TimeoutException ex)
+            {
+                InicializaServer();
+                _dummy = (object[])pDataIN;
+                ret = com.EjecutarSQL(_dummy, out dataOut, out pStError);
+                pDataOUT = dataOut;
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+
+        public int Procesar(object pDataIn, out object pDataOut, out string pStError)
+        {
+
+            try
+            {
+				object[] _dummy;
+				_dummy = (object[])pDataIn;
+				object[] dataOut;
+                int ret = com.Procesar(_dummy, out dataOut, out pStError);
+                pDataOut = dataOut;
+                return ret;
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                pDataOut = 0;
+                pStError = ex.Message;
+                return 0;
+            }
+            catch (TimeoutException ex)
+            {
+                pDataOut = 0;
+                pStError = ex.Message;
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+
+        public int Progreso(object pDataIn, out object pDataOut, out string pStError)
+        {
+
+            object[] _dummy;
+            object[] dataOut;
+            int ret;
+
+            try
+            {
+                _dummy = (object[])pDataIn;
+                ret = com.Progreso(_dummy, out dataOut, out pStError);
+                pDataOut = dataOut;
+                return ret;
+            }
+            catch (FaultException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                InicializaServer();
+                _dummy = (object[])pDataIn;
+                ret = com.Progreso(_dummy, out dataOut, out pStError);
+                pDataOut = dataOut;
+                return ret;
+            }
+            catch (TimeoutException ex)
+            {
+                InicializaServer();
+                _dummy = (object[])pDataIn;
+                ret = com.Progreso(_dummy, out dataOut, out pStError);
+                pDataOut = dataOut;
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
+            }
+        }
+        #endregion
+
+
+
+
+
+        // Clear proxy in case of error
+        public void Dispose()
+        {
+            // Nothing needs releasing when Set_Appserver was never called.
+            if (com != null)
+            {
+
+                // WCF throws when Close is called on a faulted channel, so a faulted channel is
+                // aborted instead.
+                if (((IClientChannel)com).State == System.ServiceModel.CommunicationState.Faulted)
+                {
+                    ((IClientChannel)com).Abort();
+                }
+                else
+                {
+                    ((IClientChannel)com).Close();
+                }
+            }
+
+        }
+
+
+    }
+
+    //#################### INTERFACE COM #####################
+    //# This interface is needed ONLY to disable the automatic generation 
+    //# of bindable and other events on your class's exposed Interface. 
+    //########################################################
+    [ComVisible(true)]
+    [Guid("D969899D-441E-41B8-BF2D-30692058E63F")]
+    public interface IKNmLisfe
+    {
+        
+        /// <summary>
+        /// The members listed here, in this order, form the COM interface the class exposes, so
+        /// changing the order or the signatures breaks callers that are already compiled against
+        /// it.
+        /// </summary>
+        void Set_Appserver(string valueA, string valueB);
+        /// <summary>
+        /// Returns 1 when the login is rejected and 0 when the connection failed, with the reason
+        /// in p_txtError in both cases.
+        /// </summary>
+        int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
+        // Contiene los mnetodos generales
+        int Generic(object pDataIN, out object pDataOUT);
+
+        DateTime BuscarFechaServidor();
+        void ActualizarSalidas(string pStCodProg);
+        void BuscarPathProgramaArreglo(object pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object pDataOUT);
+    	int GenerarRMT(object pDataIN);
+        void AsignaEmpresa(object pDataIN);
+        int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError);
+        int Procesar(object pDataIn, out object pDataOut, out string pStError);
+        int Progreso(object pDataIn, out object pDataOut, out string pStError);
+    }
+}

@@ -1,7 +1,5 @@
 using System.Net;
 using System.Net.Sockets;
-using System.ServiceModel;
-using AppServer;
 
 namespace KNmLisfeBD.Tests
 {
@@ -15,6 +13,17 @@ namespace KNmLisfeBD.Tests
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        // A client of the server on port, logged in with password ("" is rejected).
+        public static KNmLisfe Client(int port, string password = "secret")
+        {
+            KNmLisfe client = new KNmLisfe();
+            client.Set_Appserver("localhost", port.ToString());
+            object dataOut;
+            string error;
+            client.ProgramLogin(new object[] { "ana", password }, out dataOut, out error);
+            return client;
         }
     }
 }

@@ -11,8 +11,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void CallsReconnectAndReplayTheLogin()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
             KNmLisfe rejected = Server.Client(port, "");
             object owner = null, parameters = DBNull.Value, dataOut;
@@ -34,8 +33,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void DisposeClosesTheChannelAndDoesNotThrowOnceTheServerHasGone()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
             KNmLisfe faulted = Server.Client(port);
             client.Dispose();

@@ -1,5 +1,4 @@
 using System.ServiceModel;
-using AppServer;
 using Xunit;
 
 namespace KNmLisfeBD.Tests
@@ -9,8 +8,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void LoginReportsAcceptedRejectedAndLostConnection()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = new KNmLisfe();
             client.Set_Appserver("localhost", port.ToString());
             object dataOut;

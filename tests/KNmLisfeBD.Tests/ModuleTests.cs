@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
-using AppServer;
 using Xunit;
 
 namespace KNmLisfeBD.Tests
@@ -13,8 +12,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void ServerDateIsTheServersClock()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             DateTime before = DateTime.Now;
             DateTime date = Server.Client(port).BuscarFechaServidor();
             Assert.InRange(date, before.AddSeconds(-1), DateTime.Now.AddSeconds(1));
@@ -24,8 +22,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void ModuleCalls()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
             object dataOut;
             string error;

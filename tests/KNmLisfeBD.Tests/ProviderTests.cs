@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
-using AppServer;
 using Xunit;
 
 namespace KNmLisfeBD.Tests
@@ -11,8 +10,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void ReadingAProvider()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
             object owner = null;
             int count;
@@ -39,8 +37,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void WritingAProvider()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
             object owner = null;
             int errors;
@@ -58,8 +55,7 @@ namespace KNmLisfeBD.Tests
         [Fact]
         public void ServerFaultsReachTheCallerAsComException()
         {
-            int port = Server.FreePort();
-            ServiceHost host = AppServerService.Open(port);
+            ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
             object owner = null, parameters = DBNull.Value;
             int count;

@@ -1,18 +1,20 @@
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
+using AppServer;
 
 namespace KNmLisfeBD.Tests
 {
     // The stand-in application server hosted in-process on a free loopback port.
     public static class Server
     {
-        public static int FreePort()
+        public static ServiceHost Open(out int port)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            return port;
+            return AppServerService.Open(port);
         }
 
         // A client of the server on port, logged in with password ("" is rejected).

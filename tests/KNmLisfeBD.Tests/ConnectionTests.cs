@@ -35,13 +35,13 @@ namespace KNmLisfeBD.Tests
         {
             ServiceHost host = Server.Open(out int port);
             KNmLisfe client = Server.Client(port);
-            KNmLisfe faulted = Server.Client(port);
+            KNmLisfe abandoned = Server.Client(port);
             client.Dispose();
             Assert.Throws<COMException>(() => client.BuscarFechaServidor());
 
             host.Abort();
-            Assert.Throws<COMException>(() => faulted.BuscarFechaServidor());
-            faulted.Dispose();
+            Assert.Throws<COMException>(() => abandoned.BuscarFechaServidor());
+            abandoned.Dispose();
         }
     }
 }

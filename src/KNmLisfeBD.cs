@@ -283,12 +283,14 @@ namespace KNmLisfeBD
 
         /// <summary>
         /// Stores the endpoint arguments so InicializaServer can rebuild the channel later. Any
-        /// previous channel is replaced without being closed here.
+        /// previous channel is aborted before it is replaced.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((IClientChannel)com).Abort();
                       
             com = new ServiceWrapper<KNmLisfeBD.ServiceReference.IKNmLisfeWCF>(valueA, valueB).Channel;
         }

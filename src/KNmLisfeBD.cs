@@ -67,12 +67,10 @@ namespace KNmLisfeBD
             }
             catch (TimeoutException ex)
             {
+                // The server may have applied the delta before the reply was lost, so it is not
+                // sent again.
                 InicializaServer();
-                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-
-                if ((ret == null))
-                    return DBNull.Value;
-                return ret;
+                throw new COMException(ex.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -536,11 +534,10 @@ namespace KNmLisfeBD
             }
             catch (TimeoutException ex)
             {
+                // The server may have executed the statement before the reply was lost, so it is
+                // not sent again.
                 InicializaServer();
-                _dummy = (object[])pDataIN;
-                ret = com.EjecutarSQL(_dummy, out dataOut, out pStError);
-                pDataOUT = dataOut;
-                return ret;
+                throw new COMException(ex.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {

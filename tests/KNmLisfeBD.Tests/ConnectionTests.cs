@@ -24,6 +24,9 @@ namespace KNmLisfeBD.Tests
             Assert.Equal("1,Ana", client.AS_GetRecords("Reconectar", -1, out count, 0, null, ref parameters, ref owner));
             host.Close();
             host = AppServerService.Open(port);
+            // Mono reports the lost connection as a timeout, after which the statement is not sent
+            // again: the call fails once the channel is rebuilt, and the next one runs.
+            Assert.Throws<COMException>(() => client.EjecutarSQL(new object[] { "a", 1 }, out dataOut, out error));
             Assert.Equal(0, client.EjecutarSQL(new object[] { "a", 1 }, out dataOut, out error));
             Assert.Equal(new object[] { 1, "a" }, dataOut);
             Assert.Equal("User and password are required", Assert.Throws<COMException>(() => rejected.EjecutarSQL(new object[] { "a" }, out dataOut, out error)).Message);

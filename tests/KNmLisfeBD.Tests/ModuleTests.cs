@@ -40,6 +40,10 @@ namespace KNmLisfeBD.Tests
                 Assert.Equal(1, call(new object[] { "", 1 }, out dataOut, out error));
                 Assert.Equal("The first item is empty", error);
             }
+            ServiceHost lossy = Server.Open(out int lossyPort);
+            new LoseReply(lossy, "EjecutarSQL");
+            Assert.Throws<COMException>(() => Server.Client(lossyPort).EjecutarSQL(new object[] { "a" }, out dataOut, out error));
+            lossy.Close();
             Assert.Equal(3, client.GenerarRMT(new object[] { 1, 2, 3 }));
             client.ActualizarSalidas("NOM01");
             Assert.Equal("Program code is required", Assert.Throws<COMException>(() => client.ActualizarSalidas("")).Message);

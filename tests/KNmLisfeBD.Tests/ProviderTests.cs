@@ -49,6 +49,12 @@ namespace KNmLisfeBD.Tests
             client.AS_Execute("Escribir", "Ana", ref parameters, ref owner);
             Assert.Equal(1, parameters);
             Assert.Equal(1, client.AS_GetParams("Escribir", ref owner));
+
+            ServiceHost lossy = Server.Open(out int lossyPort);
+            new LoseReply(lossy, "AS_ApplyUpdates");
+            Assert.Throws<COMException>(() => Server.Client(lossyPort).AS_ApplyUpdates("Escribir", "3,Eva", 0, out errors, ref owner));
+            Assert.Equal(2, client.AS_GetParams("Escribir", ref owner));
+            lossy.Close();
             host.Close();
         }
 

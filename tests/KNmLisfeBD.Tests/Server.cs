@@ -1,6 +1,8 @@
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
 using AppServer;
 
 namespace KNmLisfeBD.Tests
@@ -26,6 +28,36 @@ namespace KNmLisfeBD.Tests
             string error;
             client.ProgramLogin(new object[] { "ana", password }, out dataOut, out error);
             return client;
+        }
+    }
+
+    // Drops the reply to the first call of operation that host receives, after the server has
+    // done its work, by aborting the session (Mono's client reports that as a timeout). Under
+    // Mono it must be made before the host's first connection.
+    public class LoseReply : IDispatchMessageInspector
+    {
+        private string action;
+
+        public LoseReply(ServiceHost host, string operation)
+        {
+            action = "http://kactus/IKNmLisfeWCF/" + operation;
+            foreach (ChannelDispatcher dispatcher in host.ChannelDispatchers)
+                foreach (EndpointDispatcher endpoint in dispatcher.Endpoints)
+                    endpoint.DispatchRuntime.MessageInspectors.Add(this);
+        }
+
+        public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
+        {
+            bool lose = request.Headers.Action == action;
+            if (lose)
+                action = null;
+            return lose;
+        }
+
+        public void BeforeSendReply(ref Message reply, object lose)
+        {
+            if ((bool)lose)
+                OperationContext.Current.Channel.Abort();
         }
     }
 }

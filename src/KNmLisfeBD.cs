@@ -23,7 +23,8 @@ namespace KNmLisfeBD
         /// <summary>
         /// Rebuilds the channel from the last Set_Appserver arguments and replays the last
         /// ProgramLogin input, so both must have been called once before any retry path runs. A
-        /// login result of 1 is reported as a COMException carrying the server's error text.
+        /// rejected login (1) or a failed one (0 with an error text) is reported as a COMException
+        /// carrying that text.
         /// </summary>
         private void InicializaServer()
         {
@@ -31,7 +32,7 @@ namespace KNmLisfeBD
             Set_Appserver(g_valueA, g_valueB);
             // g_data_in is the array stored by the most recent ProgramLogin call. Replaying it
             // restores the server session that the discarded channel held.
-            if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
+            if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1 || !string.IsNullOrEmpty(g_Txterror))
                 throw new COMException(g_Txterror);
 
         }

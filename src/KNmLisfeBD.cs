@@ -11,7 +11,7 @@ namespace KNmLisfeBD
     public class KNmLisfe : IKNmLisfe, Midas.IAppServer, IDisposable
     {
 
-        private KNmLisfeBD.ServiceReference.IKNmLisfeWCF com = null;
+        private KNmLisfeBD.ServiceReference.IKNmLisfeWCF channel = null;
         private object g_data_in, g_data_out;
         private string g_Txterror, g_valueA, g_valueB;
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
@@ -45,7 +45,7 @@ namespace KNmLisfeBD
             try
             {
 
-                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object ret = channel.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 
                 // A null result is returned as DBNull so the COM caller receives a Null variant
                 // rather than an empty one.
@@ -60,7 +60,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object ret = channel.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 
                 if ((ret == null))
                     return DBNull.Value;
@@ -105,7 +105,7 @@ namespace KNmLisfeBD
 
             try
             {
-                object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                object ret = channel.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
                 // The caller's Params is always replaced by an empty string once the call
                 // succeeds, and the array the server returns is not copied back.
                 Params = "";
@@ -118,14 +118,14 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                object ret = channel.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
                 Params = "";
                 return ret;
             }
             catch (TimeoutException ex)
             {
                 InicializaServer();
-                object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                object ret = channel.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
                 Params = "";
                 return ret;
             }
@@ -155,7 +155,7 @@ namespace KNmLisfeBD
             try
             {
                 // Llama al metodo del appserver
-                return com.AS_DataRequest(ProviderName, _dummy);
+                return channel.AS_DataRequest(ProviderName, _dummy);
             }
             catch (FaultException ex)
             {
@@ -164,7 +164,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                return com.AS_DataRequest(ProviderName, _dummy);
+                return channel.AS_DataRequest(ProviderName, _dummy);
             }
             catch (TimeoutException ex)
             {
@@ -182,7 +182,7 @@ namespace KNmLisfeBD
             // Llama al metodo del appserver
             try
             {
-                return com.AS_GetProviderNames();
+                return channel.AS_GetProviderNames();
             }
             catch (FaultException ex)
             {
@@ -191,7 +191,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                return com.AS_GetProviderNames();
+                return channel.AS_GetProviderNames();
             }
             catch (TimeoutException ex)
             {
@@ -207,7 +207,7 @@ namespace KNmLisfeBD
         {
             try
             {
-                return com.AS_GetParams(ProviderName, ref OwnerData);
+                return channel.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (FaultException ex)
             {
@@ -216,7 +216,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                return com.AS_GetParams(ProviderName, ref OwnerData);
+                return channel.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (TimeoutException ex)
             {
@@ -234,7 +234,7 @@ namespace KNmLisfeBD
             try
             {
                 // Llama al metodo del appserver
-                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return channel.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (FaultException ex)
             {
@@ -243,7 +243,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return channel.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (TimeoutException ex)
             {
@@ -260,7 +260,7 @@ namespace KNmLisfeBD
             // Llama al metodo del appserver
             try
             {
-                com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+                channel.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
             }
             catch (FaultException ex)
             {
@@ -288,10 +288,10 @@ namespace KNmLisfeBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            if (com != null)
-                ((IClientChannel)com).Abort();
+            if (channel != null)
+                ((IClientChannel)channel).Abort();
                       
-            com = new ServiceWrapper<KNmLisfeBD.ServiceReference.IKNmLisfeWCF>(valueA, valueB).Channel;
+            channel = new ServiceWrapper<KNmLisfeBD.ServiceReference.IKNmLisfeWCF>(valueA, valueB).Channel;
         }
 
 
@@ -303,7 +303,7 @@ namespace KNmLisfeBD
                 // this attempt fails.
                 g_data_in = p_data_in;
                 object[] dataOut;
-                int ret = com.ProgramLogin((object[])p_data_in, out dataOut, out p_txtError);
+                int ret = channel.ProgramLogin((object[])p_data_in, out dataOut, out p_txtError);
                 p_data_out = dataOut;
                 return ret;
             }
@@ -355,7 +355,7 @@ namespace KNmLisfeBD
                 try
                 {
                     object[] dataOut;
-                    int ret = com.Generic(_dummy, out dataOut);
+                    int ret = channel.Generic(_dummy, out dataOut);
                     pDataOUT = dataOut;
                     return ret;
                 }
@@ -382,7 +382,7 @@ namespace KNmLisfeBD
         {
             try
             {
-                return com.BuscarFechaServidor();
+                return channel.BuscarFechaServidor();
             }
             catch (FaultException ex)
             {
@@ -406,7 +406,7 @@ namespace KNmLisfeBD
         {
             try
             {
-                com.ActualizarSalidas(pStCodProg);
+                channel.ActualizarSalidas(pStCodProg);
             }
             catch (FaultException ex)
             {
@@ -435,7 +435,7 @@ namespace KNmLisfeBD
 				// handler reports as a COMException.
 				_dummy = (object[])pArrPrograma;
 				object[] dataOut;
-				com.BuscarPathProgramaArreglo(_dummy, pStParams, pStTipUsua, pStCodUsua, out dataOut);
+				channel.BuscarPathProgramaArreglo(_dummy, pStParams, pStTipUsua, pStCodUsua, out dataOut);
 				pDataOUT = dataOut;
             }
             catch (FaultException ex)
@@ -462,7 +462,7 @@ namespace KNmLisfeBD
 			{
 			    object[] _dummy;
 				_dummy = (object[])pDataIN;
-				return com.GenerarRMT(_dummy);
+				return channel.GenerarRMT(_dummy);
 			}
 			catch (FaultException ex)
 			{
@@ -488,7 +488,7 @@ namespace KNmLisfeBD
             {
 				object[] _dummy;
 				_dummy = (object[])pDataIN;
-				com.AsignaEmpresa(_dummy);
+				channel.AsignaEmpresa(_dummy);
             }
             catch (FaultException ex)
             {
@@ -517,7 +517,7 @@ namespace KNmLisfeBD
             try
             {
                 _dummy = (object[])pDataIN;
-                ret = com.EjecutarSQL(_dummy, out dataOut, out pStError);
+                ret = channel.EjecutarSQL(_dummy, out dataOut, out pStError);
                 pDataOUT = dataOut;
                 return ret;
             }
@@ -529,7 +529,7 @@ namespace KNmLisfeBD
             {
                 InicializaServer();
                 _dummy = (object[])pDataIN;
-                ret = com.EjecutarSQL(_dummy, out dataOut, out pStError);
+                ret = channel.EjecutarSQL(_dummy, out dataOut, out pStError);
                 pDataOUT = dataOut;
                 return ret;
             }
@@ -554,7 +554,7 @@ namespace KNmLisfeBD
 				object[] _dummy;
 				_dummy = (object[])pDataIn;
 				object[] dataOut;
-                int ret = com.Procesar(_dummy, out dataOut, out pStError);
+                int ret = channel.Procesar(_dummy, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
@@ -590,7 +590,7 @@ namespace KNmLisfeBD
             try
             {
                 _dummy = (object[])pDataIn;
-                ret = com.Progreso(_dummy, out dataOut, out pStError);
+                ret = channel.Progreso(_dummy, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
@@ -602,7 +602,7 @@ namespace KNmLisfeBD
             {
                 InicializaServer();
                 _dummy = (object[])pDataIn;
-                ret = com.Progreso(_dummy, out dataOut, out pStError);
+                ret = channel.Progreso(_dummy, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
@@ -610,7 +610,7 @@ namespace KNmLisfeBD
             {
                 InicializaServer();
                 _dummy = (object[])pDataIn;
-                ret = com.Progreso(_dummy, out dataOut, out pStError);
+                ret = channel.Progreso(_dummy, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
@@ -629,18 +629,18 @@ namespace KNmLisfeBD
         public void Dispose()
         {
             // Nothing needs releasing when Set_Appserver was never called.
-            if (com != null)
+            if (channel != null)
             {
 
                 // WCF throws when Close is called on a faulted channel, so a faulted channel is
                 // aborted instead.
-                if (((IClientChannel)com).State == System.ServiceModel.CommunicationState.Faulted)
+                if (((IClientChannel)channel).State == System.ServiceModel.CommunicationState.Faulted)
                 {
-                    ((IClientChannel)com).Abort();
+                    ((IClientChannel)channel).Abort();
                 }
                 else
                 {
-                    ((IClientChannel)com).Close();
+                    ((IClientChannel)channel).Close();
                 }
             }
 

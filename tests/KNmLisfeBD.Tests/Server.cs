@@ -3,7 +3,13 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
+using System.Threading;
 using AppServer;
+using Xunit;
+
+// Mono's configuration reader, which each new ServiceHost uses, is not thread-safe, so the
+// tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace KNmLisfeBD.Tests
 {
@@ -27,6 +33,10 @@ namespace KNmLisfeBD.Tests
             object dataOut;
             string error;
             client.ProgramLogin(new object[] { "ana", password }, out dataOut, out error);
+            // Under Mono, a reconnect that comes within moments of this login now and then gets no
+            // answer from the listener, and the client waits on it without a timeout; the pause
+            // keeps clear of that.
+            Thread.Sleep(300);
             return client;
         }
     }

@@ -138,24 +138,24 @@ namespace KNmLisfeBD
         public object AS_DataRequest(string ProviderName, object Data)
         {
             // No interpreta bien el array de objetos por eso le paso objects simples por medio de la clase de .net
-            object[] _dummy;
+            object[] dataIn;
             // Any value that is neither DBNull nor an object[] fails this cast before the try
             // block, so the COM caller receives an InvalidCastException.
             if (!(Data is DBNull))
             {
-                _dummy = (object[])Data;
+                dataIn = (object[])Data;
             }
             else
             {
                 // A Null variant is sent as the one-element array { "" }.
-                _dummy = new object[1];
-                _dummy[0] = "";
+                dataIn = new object[1];
+                dataIn[0] = "";
             }
 
             try
             {
                 // Llama al metodo del appserver
-                return channel.AS_DataRequest(ProviderName, _dummy);
+                return channel.AS_DataRequest(ProviderName, dataIn);
             }
             catch (FaultException ex)
             {
@@ -164,7 +164,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                return channel.AS_DataRequest(ProviderName, _dummy);
+                return channel.AS_DataRequest(ProviderName, dataIn);
             }
             catch (TimeoutException ex)
             {
@@ -338,24 +338,24 @@ namespace KNmLisfeBD
         public int Generic(object pDataIN, out object pDataOUT)
         {
             
-                object[] _dummy;
+                object[] dataIn;
 
                 // A Null variant is sent as { "" }. Any other value must already be an object[],
                 // or the cast throws before the try block.
                 if (pDataIN is DBNull)
                 {
-                    _dummy = new object[1];
-                    _dummy[0] = "";
+                    dataIn = new object[1];
+                    dataIn[0] = "";
                 }
                 else
                 {
-                    _dummy = (object[])pDataIN;
+                    dataIn = (object[])pDataIN;
                 }
 
                 try
                 {
                     object[] dataOut;
-                    int ret = channel.Generic(_dummy, out dataOut);
+                    int ret = channel.Generic(dataIn, out dataOut);
                     pDataOUT = dataOut;
                     return ret;
                 }
@@ -430,12 +430,10 @@ namespace KNmLisfeBD
         {
             try
             {                
-				object[] _dummy;
+				object[] dataOut;
 				// A non-array argument throws InvalidCastException inside the try, which the last
 				// handler reports as a COMException.
-				_dummy = (object[])pArrPrograma;
-				object[] dataOut;
-				channel.BuscarPathProgramaArreglo(_dummy, pStParams, pStTipUsua, pStCodUsua, out dataOut);
+				channel.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out dataOut);
 				pDataOUT = dataOut;
             }
             catch (FaultException ex)
@@ -460,9 +458,7 @@ namespace KNmLisfeBD
 		{
 			try
 			{
-			    object[] _dummy;
-				_dummy = (object[])pDataIN;
-				return channel.GenerarRMT(_dummy);
+				return channel.GenerarRMT((object[])pDataIN);
 			}
 			catch (FaultException ex)
 			{
@@ -486,9 +482,7 @@ namespace KNmLisfeBD
         {
             try
             {
-				object[] _dummy;
-				_dummy = (object[])pDataIN;
-				channel.AsignaEmpresa(_dummy);
+				channel.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -510,14 +504,12 @@ namespace KNmLisfeBD
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
 
-            object[] _dummy;
             object[] dataOut;
             int ret;
 
             try
             {
-                _dummy = (object[])pDataIN;
-                ret = channel.EjecutarSQL(_dummy, out dataOut, out pStError);
+                ret = channel.EjecutarSQL((object[])pDataIN, out dataOut, out pStError);
                 pDataOUT = dataOut;
                 return ret;
             }
@@ -528,8 +520,7 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                _dummy = (object[])pDataIN;
-                ret = channel.EjecutarSQL(_dummy, out dataOut, out pStError);
+                ret = channel.EjecutarSQL((object[])pDataIN, out dataOut, out pStError);
                 pDataOUT = dataOut;
                 return ret;
             }
@@ -551,10 +542,8 @@ namespace KNmLisfeBD
 
             try
             {
-				object[] _dummy;
-				_dummy = (object[])pDataIn;
 				object[] dataOut;
-                int ret = channel.Procesar(_dummy, out dataOut, out pStError);
+                int ret = channel.Procesar((object[])pDataIn, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
@@ -583,14 +572,12 @@ namespace KNmLisfeBD
         public int Progreso(object pDataIn, out object pDataOut, out string pStError)
         {
 
-            object[] _dummy;
             object[] dataOut;
             int ret;
 
             try
             {
-                _dummy = (object[])pDataIn;
-                ret = channel.Progreso(_dummy, out dataOut, out pStError);
+                ret = channel.Progreso((object[])pDataIn, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
@@ -601,16 +588,14 @@ namespace KNmLisfeBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                _dummy = (object[])pDataIn;
-                ret = channel.Progreso(_dummy, out dataOut, out pStError);
+                ret = channel.Progreso((object[])pDataIn, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
             catch (TimeoutException ex)
             {
                 InicializaServer();
-                _dummy = (object[])pDataIn;
-                ret = channel.Progreso(_dummy, out dataOut, out pStError);
+                ret = channel.Progreso((object[])pDataIn, out dataOut, out pStError);
                 pDataOut = dataOut;
                 return ret;
             }
